@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class UIParrot : MonoBehaviour
+{
+    public void GoDress()
+    {
+        MobileAdsManager.Instance.HideBannerAds();
+        SceneManager.LoadScene("DressScene");
+    }
+    public void GoFly()
+    {
+        // Unity's bool check is false when the manager is missing or destroyed.
+        if(MobileAdsManager.Instance)
+        {
+            MobileAdsManager.Instance.HideBannerAds();
+        }
+
+        SceneManager.LoadScene("FlyScene");
+    }
+}
