@@ -13,10 +13,9 @@ public class ScreenShaker : MonoBehaviour {
 	}
 
 	void Update() {
-		// A damped spring on x and z pulls toward world zero, not toward the start position. Drag
-		// and Elasticity act once per frame and are not scaled by deltaTime.
-		velocity.x -= position.x * Elasticity + velocity.x * Drag;
-		velocity.z -= position.z * Elasticity + velocity.z * Drag;
+		// A damped spring on x and z pulls toward world zero, not toward the start position.
+		velocity.x -= (position.x * Elasticity + velocity.x * Drag) * Time.deltaTime;
+		velocity.z -= (position.z * Elasticity + velocity.z * Drag) * Time.deltaTime;
 		position.x += velocity.x * Time.deltaTime;
 		position.z += velocity.z * Time.deltaTime;
 		transform.position = position;

@@ -1,0 +1,20 @@
+// The project's own class, missing from the first commit: a breakout ball that can be launched.
+using UnityEngine;
+
+/// <summary>
+/// A breakout ball. Launch sends it off at speed along its start direction; the game plays on the
+/// x-z plane, so the default direction leans toward +z, away from the paddle.
+/// </summary>
+[RequireComponent(typeof(Rigidbody))]
+public class Ball : MonoBehaviour {
+
+    public float speed = 20f;
+    public Vector3 startDirection = new Vector3(1f, 0f, 1f);
+
+    /// <summary>
+    /// Sets the rigidbody's velocity to speed along the (normalized) start direction.
+    /// </summary>
+    public void Launch() {
+        GetComponent<Rigidbody>().velocity = startDirection.normalized * speed;
+    }
+}

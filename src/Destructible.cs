@@ -1,0 +1,11 @@
+// The project's own class, missing from the first commit: a building or other large breakable of the destroy game.
+/// <summary>
+/// A building or other large breakable (layer Buildings or Destructibles).
+/// </summary>
+public class Destructible : Damageable {
+
+    public Destructible() {
+        health = 150;
+        xp = 10;
+    }
+}

@@ -1,0 +1,11 @@
+// The project's own class, missing from the first commit: a person or enemy of the destroy game.
+/// <summary>
+/// A person or enemy (layer Human or Enemies): weak, little XP.
+/// </summary>
+public class Human : Damageable {
+
+    public Human() {
+        health = 10;
+        xp = 1;
+    }
+}

@@ -1,0 +1,11 @@
+// The project's own class, missing from the first commit: a small breakable prop of the destroy game.
+/// <summary>
+/// A small prop (layer Props), broken by attacks and by bumping into it.
+/// </summary>
+public class Props : Damageable {
+
+    public Props() {
+        health = 20;
+        xp = 2;
+    }
+}

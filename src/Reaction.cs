@@ -1,0 +1,9 @@
+// The project's own class, missing from the first commit: the base of the reactions a ReactionCollection holds.
+using UnityEngine;
+
+/// <summary>
+/// Base of every reaction asset; a ReactionCollection lists them and the scripts pick the kind
+/// they need with "as".
+/// </summary>
+public abstract class Reaction : ScriptableObject {
+}

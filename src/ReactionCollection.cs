@@ -1,0 +1,10 @@
+// The project's own class, missing from the first commit: a component listing reactions.
+using UnityEngine;
+
+/// <summary>
+/// A component holding the reactions of one thing, e.g. the items of one dress-up part.
+/// </summary>
+public class ReactionCollection : MonoBehaviour {
+
+    public Reaction[] reactions = new Reaction[0];
+}
