@@ -546,10 +546,11 @@ public class PlayerAniController : MonoBehaviour {
     /// Drag start stops the repeat state and blocks taps; 20 tells listeners a drag began or ended.
     /// </summary>
     public void StartDrag() {
-        repeatSet.currentState = RepeatStateMachine.AnimalsStates.Stop;
         isMove = true;
         isCanClick = false;
         StartOtherAction(20);
+        // After StartOtherAction, which sets PlayAction, so the drag stays in Stop.
+        repeatSet.currentState = RepeatStateMachine.AnimalsStates.Stop;
     }
 
     public void EndDrag() {
