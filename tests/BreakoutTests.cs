@@ -12,7 +12,6 @@ public class BreakoutTests {
 
     public BreakoutTests() {
         World.Reset();
-        PlaySoundOnHit_Pitch.pitch = 1f;
         scene = World.Make("Breakout");
     }
 

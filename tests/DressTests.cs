@@ -5,16 +5,11 @@ using UnityEngine;
 using Xunit;
 using static PlayerPrefsKey;
 
-public class DressTests : IDisposable {
+public class DressTests {
     static readonly string[] Parts = { "Hair", "Face", "Body", "Tie", "Feet" };
 
     public DressTests() {
         World.Reset();
-    }
-
-    public void Dispose() {
-        changeMoreShowAdsNumber = changeMoreNumber = DestroyAdsNumber = 0;
-        DestroyShowAdsNumber = 1;
     }
 
     static GameObject Off(string name, Transform parent) {

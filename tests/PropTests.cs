@@ -14,8 +14,6 @@ public class PropTests {
 
     public PropTests() {
         World.Reset();
-        PlayerPrefsKey.changeMoreNumber = 0;
-        PlayerPrefsKey.changeMoreShowAdsNumber = 0;
     }
 
     void Build(Kind kind) {

@@ -13,6 +13,9 @@ static class World {
         PlayerPrefsKey.MoreCloseTime = -1f;
         PlayerPrefsKey.IsShowNetMore = false;
         PlayerPrefsKey.NextScene = "WalkScene";
+        PlayerPrefsKey.changeMoreNumber = PlayerPrefsKey.changeMoreShowAdsNumber = PlayerPrefsKey.DestroyAdsNumber = 0;
+        PlayerPrefsKey.DestroyShowAdsNumber = 1;
+        PlaySoundOnHit_Pitch.pitch = 1f;
         Random.InitState(1);
     }
 
