@@ -30,11 +30,6 @@ namespace UnityEngine.Advertisements {
             LastPlacement = null;
         }
 
-        /// <summary>Whether an ad can be shown; false unless the host made it ready.</summary>
-        public static bool IsReady() {
-            return ready;
-        }
-
         /// <summary>Whether an ad of that placement can be shown; false unless the host made it ready.</summary>
         public static bool IsReady(string placementId) {
             return ready;

@@ -176,7 +176,7 @@ namespace DG.Tweening {
                     Vector3 upAxis = up ?? Vector3.up;
                     Quaternion rot = Quaternion.LookRotation(dir, upAxis);
                     if (forwardDirection.HasValue) {
-                        rot = rot * TweenMath.Inverse(Quaternion.LookRotation(forwardDirection.Value, upAxis));
+                        rot = rot * Quaternion.Inverse(Quaternion.LookRotation(forwardDirection.Value, upAxis));
                     }
                     if (lockRotation != AxisConstraint.None) {
                         Vector3 e = rot.eulerAngles;
@@ -282,10 +282,6 @@ namespace DG.Tweening {
     }
 
     internal static class TweenMath {
-        internal static Quaternion Inverse(Quaternion q) {
-            return new Quaternion(-q.x, -q.y, -q.z, q.w);
-        }
-
         /// <summary>Spherical interpolation along the shorter arc.</summary>
         internal static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
             float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;

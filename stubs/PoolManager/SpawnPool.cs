@@ -88,11 +88,6 @@ namespace PathologicalGames {
             return instance;
         }
 
-        /// <summary>Deactivates the instance now, ready to be spawned again.</summary>
-        public void Despawn(Transform instance) {
-            Despawn(instance, 0f);
-        }
-
         /// <summary>Deactivates the instance after seconds of scaled time (now when 0 or less).</summary>
         public void Despawn(Transform instance, float seconds) {
             if (instance == null) {

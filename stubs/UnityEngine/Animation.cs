@@ -56,10 +56,6 @@ namespace UnityEngine {
             states.Add(new AnimationState(clip, newName));
         }
 
-        public bool isPlaying {
-            get { return states.Exists(s => s.IsPlaying); }
-        }
-
         public bool IsPlaying(string name) {
             AnimationState state = this[name];
             return state != null && state.IsPlaying;

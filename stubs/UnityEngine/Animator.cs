@@ -114,25 +114,12 @@ namespace UnityEngine {
             next[layer] = new AnimatorStateInfo(name, tag);
         }
 
-        /// <summary>Host side: ends the transition on a layer, leaving the current state as it is.</summary>
-        public void ClearNextState(int layer = 0) {
-            next.Remove(layer);
-        }
-
         public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) {
             ikPositions[(int)goal] = goalPosition;
         }
 
-        public Vector3 GetIKPosition(AvatarIKGoal goal) {
-            return ikPositions[(int)goal];
-        }
-
         public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) {
             ikRotations[(int)goal] = goalRotation;
-        }
-
-        public Quaternion GetIKRotation(AvatarIKGoal goal) {
-            return ikRotations[(int)goal];
         }
 
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) {
@@ -182,16 +169,7 @@ namespace UnityEngine {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
         }
 
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
-        }
-
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) {
-        }
-
         public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) {
-        }
-
-        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) {
         }
     }
 }

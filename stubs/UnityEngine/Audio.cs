@@ -19,10 +19,6 @@ namespace UnityEngine {
             get { return sampleCount; }
         }
 
-        public int channels {
-            get { return channelCount; }
-        }
-
         public int frequency {
             get { return sampleRate; }
         }
@@ -109,11 +105,6 @@ namespace UnityEngine {
 
         /// <summary>Host side: the last clip given to PlayOneShot (null if none).</summary>
         public AudioClip lastOneShotClip { get; private set; }
-
-        /// <summary>Host side: how many one-shots are playing now.</summary>
-        public int oneShotsPlaying {
-            get { Settle(); return oneShots.Count; }
-        }
 
         public AudioClip clip {
             get { return currentClip; }

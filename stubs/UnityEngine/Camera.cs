@@ -4,12 +4,11 @@ namespace UnityEngine {
     /// <summary>
     /// A perspective camera at its transform's position, looking along its forward (+z local),
     /// with y up, over the whole screen (Screen.width by Screen.height pixels, origin at the
-    /// bottom left). fieldOfView is the vertical angle in degrees.
+    /// bottom left). The field of view is the vertical angle in degrees.
     /// </summary>
     public class Camera : Behaviour {
         float _fieldOfView = 60f;
         float _nearClipPlane = 0.3f;
-        float _farClipPlane = 1000f;
         Color _backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera", else null.</summary>
@@ -23,21 +22,6 @@ namespace UnityEngine {
                 }
                 return null;
             }
-        }
-
-        public float fieldOfView {
-            get { return _fieldOfView; }
-            set { _fieldOfView = value; }
-        }
-
-        public float nearClipPlane {
-            get { return _nearClipPlane; }
-            set { _nearClipPlane = value; }
-        }
-
-        public float farClipPlane {
-            get { return _farClipPlane; }
-            set { _farClipPlane = value; }
         }
 
         public Color backgroundColor {

@@ -47,17 +47,12 @@ namespace UnityEngine {
     }
 
     /// <summary>
-    /// A box along the world axes: its centre is the transformed <see cref="center"/>, its half
+    /// A box along the world axes: its centre is the transformed centre offset, its half
     /// extents are size times the world scale, halved. The rotation does not turn the box.
     /// </summary>
     public class BoxCollider : Collider {
         Vector3 _center = new Vector3(0f, 0f, 0f);
         Vector3 _size = new Vector3(1f, 1f, 1f);
-
-        public Vector3 center {
-            get { return _center; }
-            set { _center = value; }
-        }
 
         public Vector3 size {
             get { return _size; }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Component, Behaviour, MonoBehaviour, Invoke and coroutines.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -25,32 +24,8 @@ namespace UnityEngine {
         protected internal virtual void OnAdded() {
         }
 
-        public bool CompareTag(string tag) {
-            return gameObject.CompareTag(tag);
-        }
-
         public T GetComponent<T>() {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type) {
-            return gameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>() {
-            return gameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) {
-            return gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-            gameObject.SendMessage(methodName, value, options);
         }
     }
 
@@ -88,20 +63,12 @@ namespace UnityEngine {
             invokes.Add(new InvokeCall { method = methodName, due = Time.time + time, repeat = -1f });
         }
 
-        public void InvokeRepeating(string methodName, float time, float repeatRate) {
-            invokes.Add(new InvokeCall { method = methodName, due = Time.time + time, repeat = repeatRate });
-        }
-
         public void CancelInvoke() {
             invokes.Clear();
         }
 
         public void CancelInvoke(string methodName) {
             invokes.RemoveAll(i => i.method == methodName);
-        }
-
-        public bool IsInvoking() {
-            return invokes.Count > 0;
         }
 
         public bool IsInvoking(string methodName) {
@@ -120,31 +87,11 @@ namespace UnityEngine {
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName) {
-            return StartCoroutine((IEnumerator)Host.FindMessage(GetType(), methodName, 0).Invoke(this, null));
-        }
-
-        public void StopCoroutine(Coroutine routine) {
-            if (routine == null) return;
-            routine.done = true;
-            coroutines.Remove(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine) {
-            foreach (Coroutine co in coroutines.ToArray()) {
-                if (co.Started(routine)) StopCoroutine(co);
-            }
-        }
-
         public void StopAllCoroutines() {
             foreach (Coroutine co in coroutines) {
                 co.done = true;
             }
             coroutines.Clear();
-        }
-
-        public static void print(object message) {
-            Debug.Log(message);
         }
 
         protected internal override void AfterClone() {
@@ -165,9 +112,6 @@ namespace UnityEngine {
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction {
-    }
-
     /// <summary>A running coroutine: a stack of enumerators, resumed once a frame after Update.</summary>
     public sealed class Coroutine : YieldInstruction {
         readonly MonoBehaviour owner;
@@ -182,10 +126,6 @@ namespace UnityEngine {
             this.owner = owner;
             first = routine;
             stack.Push(routine);
-        }
-
-        internal bool Started(IEnumerator routine) {
-            return ReferenceEquals(first, routine);
         }
 
         /// <summary>Runs the coroutine up to its next yield, unless what it waits for isn't over.</summary>

@@ -12,16 +12,7 @@ namespace UnityEngine {
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") {
-        }
-
         public GameObject(string name) : this(name, false) {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false) {
-            foreach (Type t in components) {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string name, bool asset) {
@@ -62,10 +53,6 @@ namespace UnityEngine {
             Host.ActivationChanged(this, was);
         }
 
-        public bool CompareTag(string tag) {
-            return this.tag == tag;
-        }
-
         public T AddComponent<T>() where T : Component {
             return (T)AddComponent(typeof(T));
         }
@@ -96,37 +83,11 @@ namespace UnityEngine {
             return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         }
 
-        public T[] GetComponents<T>() {
-            return components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
-            var found = new List<T>();
-            Collect(transform, includeInactive, found);
-            return found.ToArray();
-        }
-
-        static void Collect<T>(Transform t, bool includeInactive, List<T> found) {
-            if (!includeInactive && !t.gameObject.activeInHierarchy) return;
-            found.AddRange(t.gameObject.GetComponents<T>());
-            foreach (Transform child in t) {
-                Collect(child, includeInactive, found);
-            }
-        }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
             if (!activeInHierarchy) return;
             if (!Host.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver) {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options) {
-            SendMessage(methodName, null, options);
         }
 
         /// <summary>Finds an active object by name, or by a path of names from a root such as "UIReplace/UI Root".</summary>
@@ -148,10 +109,6 @@ namespace UnityEngine {
 
         public static GameObject FindGameObjectWithTag(string tag) {
             return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject FindWithTag(string tag) {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject[] FindGameObjectsWithTag(string tag) {

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Ray and Plane, kept plain for the game scripts.
-using System;
-using System.Globalization;
 
 namespace UnityEngine {
 
@@ -28,10 +26,6 @@ namespace UnityEngine {
         public Vector3 GetPoint(float distance) {
             return m_Origin + m_Direction * distance;
         }
-
-        public override string ToString() {
-            return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", m_Origin, m_Direction);
-        }
     }
 
     // The points p with Dot(normal, p) + distance == 0.
@@ -42,30 +36,6 @@ namespace UnityEngine {
         public Plane(Vector3 inNormal, Vector3 inPoint) {
             m_Normal = inNormal.normalized;
             m_Distance = -Vector3.Dot(m_Normal, inPoint);
-        }
-
-        public Plane(Vector3 inNormal, float d) {
-            m_Normal = inNormal.normalized;
-            m_Distance = d;
-        }
-
-        public Vector3 normal {
-            get { return m_Normal; }
-            set { m_Normal = value; }
-        }
-
-        public float distance {
-            get { return m_Distance; }
-            set { m_Distance = value; }
-        }
-
-        // Signed distance: positive on the side the normal points to.
-        public float GetDistanceToPoint(Vector3 point) {
-            return Vector3.Dot(m_Normal, point) + m_Distance;
-        }
-
-        public bool GetSide(Vector3 point) {
-            return GetDistanceToPoint(point) > 0f;
         }
 
         // enter is how far along the ray the plane is. False when the ray runs parallel to the plane
@@ -79,10 +49,6 @@ namespace UnityEngine {
             }
             enter = ndot / vdot;
             return enter > 0f;
-        }
-
-        public override string ToString() {
-            return string.Format(CultureInfo.InvariantCulture, "(normal:{0}, distance:{1:F2})", m_Normal, m_Distance);
         }
     }
 }

@@ -33,12 +33,6 @@ namespace UnityEngine {
             Microphone.input = input;
         }
 
-        /// <summary>Host side: removes the device; a recording stops.</summary>
-        public static void Unplug() {
-            input = null;
-            recording = false;
-        }
-
         /// <summary>Starts recording into a new clip; null when there is no such device.</summary>
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency) {
             if (!Known(deviceName)) return null;

@@ -69,14 +69,6 @@ namespace UnityEngine {
             values[key] = value;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f) {
-            return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value) {
-            values[key] = value;
-        }
-
         public static string GetString(string key, string defaultValue = "") {
             return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
@@ -128,11 +120,6 @@ namespace UnityEngine {
 
         public RequireComponent(Type requiredComponent) {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
 
         public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) {

@@ -63,20 +63,8 @@ namespace UnityEngine {
             return (T)Host.Clone(original, null, null, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object {
-            return (T)Host.Clone(original, null, null, parent);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
             return (T)Host.Clone(original, position, rotation, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-            return (T)Host.Clone(original, position, rotation, parent);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            return Host.Clone(original, position, rotation, null);
         }
 
         public static T FindObjectOfType<T>() where T : Object {

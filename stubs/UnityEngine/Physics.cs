@@ -22,25 +22,9 @@ namespace UnityEngine {
             get { return _collider; }
         }
 
-        /// <summary>The transform of the hit collider's Rigidbody if it has one, else of the collider.</summary>
-        public Transform transform {
-            get {
-                if (_collider == null) {
-                    return null;
-                }
-                Rigidbody body = _collider.attachedRigidbody;
-                return body != null ? body.transform : _collider.transform;
-            }
-        }
-
         public Vector3 point {
             get { return _point; }
             set { _point = value; }
-        }
-
-        public Vector3 normal {
-            get { return _normal; }
-            set { _normal = value; }
         }
 
         public float distance {
@@ -132,11 +116,6 @@ namespace UnityEngine {
         public Vector3 point {
             get { return _point; }
         }
-
-        /// <summary>Points away from the other collider, toward the one receiving the message.</summary>
-        public Vector3 normal {
-            get { return _normal; }
-        }
     }
 
     /// <summary>A collision as one object sees it: everything here describes the other one.</summary>
@@ -151,10 +130,6 @@ namespace UnityEngine {
             _body = otherBody;
             _relativeVelocity = relativeVelocity;
             _contacts = new ContactPoint[] { contact };
-        }
-
-        public Collider collider {
-            get { return _collider; }
         }
 
         /// <summary>The other object: the one with its Rigidbody if it has one, else the collider's.</summary>
@@ -183,7 +158,6 @@ namespace UnityEngine {
     public static class Physics {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         /// <summary>Pairs of colliders that overlapped at the last step.</summary>
         static Dictionary<PairKey, Pair> pairs = new Dictionary<PairKey, Pair>(new PairKeyComparer());

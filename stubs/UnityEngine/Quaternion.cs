@@ -21,13 +21,6 @@ namespace UnityEngine {
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-        public void Set(float newX, float newY, float newZ, float newW) {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
         // The rotation about Z first, then X, then Y (angles in degrees), as Unity.
         public static Quaternion Euler(float x, float y, float z) {
             double hx = x * Mathf.Deg2Rad * 0.5;
@@ -194,12 +187,6 @@ namespace UnityEngine {
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
 
-        public void Normalize() {
-            this = Normalize(this);
-        }
-
-        public Quaternion normalized { get { return Normalize(this); } }
-
         // Blends a to b by t (clamped to 0..1) the short way round, then normalizes.
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
             return LerpUnclamped(a, b, Mathf.Clamp01(t));
@@ -217,33 +204,6 @@ namespace UnityEngine {
             return Normalize(r);
         }
 
-        // Turns from a to b by t (clamped to 0..1) at an even angular speed, the short way round.
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
-            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
-        }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t) {
-            a = Normalize(a);
-            b = Normalize(b);
-            double dot = Dot(a, b);
-            if (dot < 0) {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                dot = -dot;
-            }
-            if (dot > 0.9995) {
-                return LerpUnclamped(a, b, t);
-            }
-            double theta = Math.Acos(Math.Min(dot, 1.0));
-            double sinTheta = Math.Sin(theta);
-            float wa = (float)(Math.Sin((1 - t) * theta) / sinTheta);
-            float wb = (float)(Math.Sin(t * theta) / sinTheta);
-            return Normalize(new Quaternion(
-                a.x * wa + b.x * wb,
-                a.y * wa + b.y * wb,
-                a.z * wa + b.z * wb,
-                a.w * wa + b.w * wb));
-        }
-
         // lhs * rhs applies rhs first, then lhs.
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs) {
             return new Quaternion(
@@ -259,10 +219,6 @@ namespace UnityEngine {
             Vector3 t = 2f * Vector3.Cross(u, point);
             return point + rotation.w * t + Vector3.Cross(u, t);
         }
-
-        // Same rotation when the dot product is about 1, as Unity.
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return Dot(lhs, rhs) > 1f - kEpsilon; }
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
 
         public bool Equals(Quaternion other) {
             return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);

@@ -103,8 +103,6 @@ namespace UnityEngine {
 
     public class SpriteRenderer : Renderer {
         public Sprite sprite { get; set; }
-
-        public Color color { get; set; } = Color.white;
     }
 
     /// <summary>Particles are not drawn; Emit only counts them (host side: `emittedCount`).</summary>

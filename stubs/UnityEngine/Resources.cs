@@ -7,10 +7,6 @@ namespace UnityEngine {
     public static class Resources {
         static readonly Dictionary<(string, Type), Object> loaded = new Dictionary<(string, Type), Object>();
 
-        public static Object Load(string path) {
-            return Load(path, typeof(GameObject));
-        }
-
         public static T Load<T>(string path) where T : Object {
             return (T)Load(path, typeof(T));
         }

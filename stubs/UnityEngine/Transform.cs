@@ -21,10 +21,6 @@ namespace UnityEngine {
             set { SetParent(value, true); }
         }
 
-        public Transform root {
-            get { return (object)parentTransform == null ? this : parentTransform.root; }
-        }
-
         public int childCount {
             get { return children.Count; }
         }
@@ -52,25 +48,12 @@ namespace UnityEngine {
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale {
             get { return (object)parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
 
         public Vector3 forward {
             get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 right {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up {
-            get { return rotation * Vector3.up; }
         }
 
         public Vector3 TransformPoint(Vector3 point) {
@@ -138,15 +121,6 @@ namespace UnityEngine {
             } else {
                 rotation = r * rotation;
             }
-        }
-
-        public void LookAt(Transform target) {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition) {
-            Vector3 dir = worldPosition - position;
-            if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
 
         protected internal override void AfterClone() {

@@ -5,8 +5,6 @@ namespace UnityEngine.UI {
 
         public Sprite sprite { get; set; }
 
-        public Color color { get; set; } = Color.white;
-
         /// <summary>How much of the image shows, held within 0..1.</summary>
         public float fillAmount {
             get { return fill; }
@@ -16,7 +14,5 @@ namespace UnityEngine.UI {
 
     public class Text : Behaviour {
         public string text { get; set; } = "";
-
-        public Color color { get; set; } = Color.white;
     }
 }
