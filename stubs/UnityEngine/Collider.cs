@@ -47,11 +47,10 @@ namespace UnityEngine {
     }
 
     /// <summary>
-    /// A box along the world axes: its centre is the transformed centre offset, its half
-    /// extents are size times the world scale, halved. The rotation does not turn the box.
+    /// A box along the world axes: centred on the object, its half extents are size times the
+    /// world scale, halved. The rotation does not turn the box.
     /// </summary>
     public class BoxCollider : Collider {
-        Vector3 _center = new Vector3(0f, 0f, 0f);
         Vector3 _size = new Vector3(1f, 1f, 1f);
 
         public Vector3 size {
@@ -60,7 +59,7 @@ namespace UnityEngine {
         }
 
         internal override bool GetWorldBox(out Vector3 min, out Vector3 max) {
-            Vector3 c = transform.TransformPoint(_center);
+            Vector3 c = transform.position;
             Vector3 scale = transform.lossyScale;
             Vector3 half = new Vector3(
                 System.Math.Abs(_size.x * scale.x) * 0.5f,

@@ -8,13 +8,11 @@ namespace UnityEngine {
     public struct RaycastHit {
         Collider _collider;
         Vector3 _point;
-        Vector3 _normal;
         float _distance;
 
-        internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance) {
+        internal RaycastHit(Collider collider, Vector3 point, float distance) {
             _collider = collider;
             _point = point;
-            _normal = normal;
             _distance = distance;
         }
 
@@ -106,11 +104,9 @@ namespace UnityEngine {
 
     public struct ContactPoint {
         Vector3 _point;
-        Vector3 _normal;
 
-        internal ContactPoint(Vector3 point, Vector3 normal) {
+        internal ContactPoint(Vector3 point) {
             _point = point;
-            _normal = normal;
         }
 
         public Vector3 point {
@@ -209,8 +205,7 @@ namespace UnityEngine {
                     continue;
                 }
                 float distance;
-                Vector3 normal;
-                if (!RayBox(origin, dir, min, max, out distance, out normal)) {
+                if (!RayBox(origin, dir, min, max, out distance)) {
                     continue;
                 }
                 if (distance > maxDistance || distance >= best) {
@@ -218,22 +213,20 @@ namespace UnityEngine {
                 }
                 best = distance;
                 found = true;
-                hitInfo = new RaycastHit(c, origin + dir * distance, normal, distance);
+                hitInfo = new RaycastHit(c, origin + dir * distance, distance);
             }
             return found;
         }
 
         /// <summary>
-        /// Slab test of a ray (unit direction) against a box: the distance to where it enters and
-        /// the normal of that face. A box holding the origin is not hit.
+        /// Slab test of a ray (unit direction) against a box: the distance to where it enters. A box
+        /// holding the origin is not hit.
         /// </summary>
-        static bool RayBox(Vector3 origin, Vector3 dir, Vector3 min, Vector3 max, out float distance, out Vector3 normal) {
+        static bool RayBox(Vector3 origin, Vector3 dir, Vector3 min, Vector3 max, out float distance) {
             distance = 0f;
-            normal = new Vector3(0f, 0f, 0f);
             float tNear = float.NegativeInfinity;
             float tFar = float.PositiveInfinity;
-            int nearAxis = -1;
-            float nearSign = 0f;
+            bool crossed = false;
             for (int k = 0; k < 3; k++) {
                 float o = Axis(origin, k);
                 float d = Axis(dir, k);
@@ -249,8 +242,7 @@ namespace UnityEngine {
                 float tExit = ((d > 0f ? hi : lo) - o) / d;
                 if (tEnter > tNear) {
                     tNear = tEnter;
-                    nearAxis = k;
-                    nearSign = d > 0f ? -1f : 1f;
+                    crossed = true;
                 }
                 if (tExit < tFar) {
                     tFar = tExit;
@@ -259,12 +251,11 @@ namespace UnityEngine {
                     return false;
                 }
             }
-            if (nearAxis < 0 || tNear < 0f) {
+            if (!crossed || tNear < 0f) {
                 // No axis crossed, or the origin is inside the box.
                 return false;
             }
             distance = tNear;
-            normal = AxisVector(nearAxis, nearSign);
             return true;
         }
 
@@ -364,10 +355,9 @@ namespace UnityEngine {
             Rigidbody bodyB = pair.b.attachedRigidbody;
             Vector3 velocityA = bodyA != null ? bodyA.velocity : new Vector3(0f, 0f, 0f);
             Vector3 velocityB = bodyB != null ? bodyB.velocity : new Vector3(0f, 0f, 0f);
-            Vector3 point, normal;
-            Contact(pair.a, pair.b, out point, out normal);
-            Collision forA = new Collision(pair.b, bodyB, velocityB - velocityA, new ContactPoint(point, normal));
-            Collision forB = new Collision(pair.a, bodyA, velocityA - velocityB, new ContactPoint(point, -normal));
+            ContactPoint contact = new ContactPoint(Contact(pair.a, pair.b));
+            Collision forA = new Collision(pair.b, bodyB, velocityB - velocityA, contact);
+            Collision forB = new Collision(pair.a, bodyA, velocityA - velocityB, contact);
             SendTo(pair.a, message, forA);
             SendTo(pair.b, message, forB);
         }
@@ -388,29 +378,21 @@ namespace UnityEngine {
         }
 
         /// <summary>
-        /// The contact as A sees it: the centre of the overlap (or, once apart, the point of B's box
-        /// nearest A's centre), and the normal of least penetration pointing from B toward A.
+        /// The contact point: the centre of the overlap (or, once apart, the point of B's box nearest
+        /// A's centre).
         /// </summary>
-        static void Contact(Collider a, Collider b, out Vector3 point, out Vector3 normal) {
+        static Vector3 Contact(Collider a, Collider b) {
             Vector3 aMin, aMax, bMin, bMax;
             if (!a.GetWorldBox(out aMin, out aMax) || !b.GetWorldBox(out bMin, out bMax)) {
-                point = b.transform.position;
-                normal = new Vector3(0f, 1f, 0f);
-                return;
+                return b.transform.position;
             }
             float[] p = new float[3];
-            int axis = 0;
-            float leastDepth = float.PositiveInfinity;
             bool inside = true;
             for (int k = 0; k < 3; k++) {
                 float lo = System.Math.Max(Axis(aMin, k), Axis(bMin, k));
                 float hi = System.Math.Min(Axis(aMax, k), Axis(bMax, k));
                 if (lo > hi) {
                     inside = false;
-                }
-                if (hi - lo < leastDepth) {
-                    leastDepth = hi - lo;
-                    axis = k;
                 }
                 p[k] = (lo + hi) * 0.5f;
             }
@@ -420,17 +402,11 @@ namespace UnityEngine {
                     p[k] = System.Math.Min(System.Math.Max(centreA, Axis(bMin, k)), Axis(bMax, k));
                 }
             }
-            point = new Vector3(p[0], p[1], p[2]);
-            float side = (Axis(aMin, axis) + Axis(aMax, axis)) - (Axis(bMin, axis) + Axis(bMax, axis));
-            normal = AxisVector(axis, side < 0f ? -1f : 1f);
+            return new Vector3(p[0], p[1], p[2]);
         }
 
         static float Axis(Vector3 v, int k) {
             return k == 0 ? v.x : (k == 1 ? v.y : v.z);
-        }
-
-        static Vector3 AxisVector(int k, float sign) {
-            return new Vector3(k == 0 ? sign : 0f, k == 1 ? sign : 0f, k == 2 ? sign : 0f);
         }
 
         struct Box {
