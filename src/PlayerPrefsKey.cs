@@ -78,8 +78,8 @@ public class PlayerPrefsKey : MonoBehaviour {
     }
 
     public static int timeChangeToSecond(int day, int hour, int minute, int second) {
-        // A day counts as 12 hours here, so day 2, 01:00:00 gives 2*43200 + 3600 = 90000.
-        int totalSecond = second + minute * 60 + hour * 3600 + day * 12 * 3600;
+        // A day counts as 24 hours, so day 2, 01:00:00 gives 2*86400 + 3600 = 176400.
+        int totalSecond = second + minute * 60 + hour * 3600 + day * 24 * 3600;
         return totalSecond;
     }
 

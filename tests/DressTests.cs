@@ -246,7 +246,7 @@ public class DressTests {
     }
 
     [Fact]
-    public void CoinsNeverGoBelowZeroStrengthIsCappedAndItsTimeIsMonthAndHalfDaySeconds() {
+    public void CoinsNeverGoBelowZeroStrengthIsCappedAndItsTimeIsMonthAndDaySeconds() {
         int told = 0;
         EventHandle count = () => told++;
         OnCoinChange += count;
@@ -265,7 +265,8 @@ public class DressTests {
         SetStrengthValue(150);
         Assert.Equal(100, GetStrength());
 
-        Assert.Equal(90000, timeChangeToSecond(2, 1, 0, 0));
+        Assert.Equal(176400, timeChangeToSecond(2, 1, 0, 0));
+        Assert.Equal(133200, timeChangeToSecond(1, 13, 0, 0));
         Func<DateTime, string> stamp = t => t.Month + "-" + timeChangeToSecond(t.Day, t.Hour, t.Minute, t.Second);
         string before = stamp(DateTime.Now);
         SetStrengthTime();
