@@ -8,6 +8,7 @@ public class UIMoreGames : MonoBehaviour
     }
     public void CloseMoreApp()
     {
+        PlayerPrefsKey.MoreCloseTime = Time.time;
         // The half-second delay gives the close click time to finish before the ads are shown and
         // the panel is hidden.
         Invoke("WaitToCloseMoreApp", 0.5f);

@@ -110,6 +110,7 @@ public class UIOutDoor : MonoBehaviour {
 	}
 
 	public void CloseMoreApp(){
+		PlayerPrefsKey.MoreCloseTime = Time.time;
 		ShowAds ();
 		MoreAppPanel.SetActive (false);
 	}

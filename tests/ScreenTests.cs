@@ -79,6 +79,12 @@ public class ScreenTests {
         Assert.True(!ui.MoreAppPanel.activeSelf && ui.RatePanel.activeSelf);
         Back();
         Assert.True(!ui.RatePanel.activeSelf && Time.timeScale == 1f && AdsShown(ads));
+        Animator pet = (ui.playerSet = Start(World.Pet(PT.Cat))).playerAni;
+        ui.ClickPlayerAni("3");
+        Assert.Equal(0, pet.GetInteger("ActionType"));
+        Host.Run(0.6f);
+        ui.ClickPlayerAni("3");
+        Assert.Equal(3, pet.GetInteger("ActionType"));
         shot.SetActive(true);
         ui.ShowExitPanel();
         Back();
@@ -109,7 +115,7 @@ public class ScreenTests {
         more.ClickMoreApp("x");
         more.CloseMoreApp();
         Host.Run(0.45f);
-        Assert.True(more.gameObject.activeSelf && Url == "x");
+        Assert.True(more.gameObject.activeSelf && Url == "x" && PlayerPrefsKey.IsMouseOveUGUI);
         Host.Run(0.1f);
         Assert.True(!more.gameObject.activeSelf && AdsShown(ads));
         MainScreen();
