@@ -141,12 +141,12 @@ static class Program {
 
         var ball = Make("Ball", scene.transform);
         ball.AddComponent<BoxCollider>();
-        Ball launched = ball.AddComponent<Ball>();
-        launched.startDirection = new Vector3(0, 0, 1);
+        ball.AddComponent<Ball>().startDirection = new Vector3(0, 0, 1);
 
         scene.SetActive(true);
+        Input.SetMouseButton(0, true);
         Host.Frame();
-        launched.Launch();
+        Input.SetMouseButton(0, false);
         Host.Run(1.5f);
         Console.WriteLine("Ball through block 0: score " + manager.ScoreText.text + ", block hidden "
             + !GameObject.Find("Breakout/Block0").GetComponent<Renderer>().enabled);

@@ -23,14 +23,20 @@ public class BreakoutTests {
         return go;
     }
 
-    /// <summary>Starts the scene with a ball at (x, 0, z) launched along dir.</summary>
+    /// <summary>Starts the scene with a ball at (x, 0, z), served along dir by a press and release.</summary>
     Ball Play(float x, float z, Vector3 dir) {
         Ball ball = Box("Ball", x, z).AddComponent<Ball>();
         ball.startDirection = dir;
         scene.SetActive(true);
-        Host.Frame();
-        ball.Launch();
+        Tap();
         return ball;
+    }
+
+    static void Tap() {
+        Input.SetMouseButton(0, true);
+        Host.Frame();
+        Input.SetMouseButton(0, false);
+        Host.Frame();
     }
 
     static void RunUntilZ(Transform t, float z) {
@@ -86,6 +92,10 @@ public class BreakoutTests {
 
         RunUntilZ(ball.transform, 9.5f);
         Assert.Equal("35", manager.ScoreText.text);
+        Vector3 flight = ball.GetComponent<Rigidbody>().velocity;
+        ball.startDirection = Vector3.right;
+        Tap();
+        Assert.Equal(flight, ball.GetComponent<Rigidbody>().velocity);
         RunUntilZ(ball.transform, 16.5f);
         Assert.Equal(45, manager.Score);
         Assert.Equal(wall.NumberOfParticles, wall.GetComponent<ParticleSystem>().emittedCount);
