@@ -28,15 +28,8 @@ public class BreakoutTests {
         Ball ball = Box("Ball", x, z).AddComponent<Ball>();
         ball.startDirection = dir;
         scene.SetActive(true);
-        Tap();
+        World.Tap(Input.mousePosition);
         return ball;
-    }
-
-    static void Tap() {
-        Input.SetMouseButton(0, true);
-        Host.Frame();
-        Input.SetMouseButton(0, false);
-        Host.Frame();
     }
 
     static void RunUntilZ(Transform t, float z) {
@@ -94,7 +87,7 @@ public class BreakoutTests {
         Assert.Equal("35", manager.ScoreText.text);
         Vector3 flight = ball.GetComponent<Rigidbody>().velocity;
         ball.startDirection = Vector3.right;
-        Tap();
+        World.Tap(Input.mousePosition);
         Assert.Equal(flight, ball.GetComponent<Rigidbody>().velocity);
         RunUntilZ(ball.transform, 16.5f);
         Assert.Equal(45, manager.Score);
