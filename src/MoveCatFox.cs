@@ -23,8 +23,8 @@ public class MoveCatFox : MonoBehaviour {
 	public float[] ClipTime;
 	public float MoveTime = 10f;
 	
-	public float FoxMoveTime = 5f;
-	public float FoxBackTime = 5f;
+	public float FoxMoveTime = 1f;
+	public float FoxBackTime = 4f;
 	float moveSpeed = 3f;
 	float rotateSpeed = 4f;
 	
@@ -47,9 +47,7 @@ public class MoveCatFox : MonoBehaviour {
 	void HandleMoveComplete (object sender, int e)
 	{
 		if (e == -1 && IsMove) {
-			IsMove = false;
-			CancelInvoke();
-			StopAllCoroutines();
+			HideChildItem(false);
 		}
 		else if (e == CurrentAniType) {
 			if (!IsMove) {

@@ -19,8 +19,8 @@ public class MoveFoxCat : MonoBehaviour
     public Transform FoxMovePos;
     public Transform FoxIdlePos;
 
-    public float FoxMoveTime = 5;
-    public float FoxBackTime = 5;
+    public float FoxMoveTime = 1;
+    public float FoxBackTime = 4;
 
     private float moveSpeed = 3f; // speed in meters/second
     private float rotateSpeed = 4f;
@@ -56,9 +56,7 @@ public class MoveFoxCat : MonoBehaviour
     {
         if (e == -1 && IsMove)
         {
-            IsMove = false;
-            CancelInvoke();
-            StopAllCoroutines();
+            HideChildItem();
             return;
         }
         if (e == CurrentAniType && !IsMove)
@@ -159,8 +157,8 @@ public class MoveFoxCat : MonoBehaviour
     }
 
     /// <summary>
-    /// Shared cleanup, reached by the MoveTime timer or by another action; it stops all pending
-    /// timers and sounds too.
+    /// Shared cleanup, reached by the MoveTime timer, a -1 cancel or another action; it stops all
+    /// pending timers and sounds too.
     /// </summary>
     void HideChildItem()
     {

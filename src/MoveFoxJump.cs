@@ -40,9 +40,7 @@ public class MoveFoxJump : MonoBehaviour {
     /// </summary>
     void HandleMoveComplete(object sender, int e) {
         if (e == -1 && IsMove) {
-            IsMove = false;
-            CancelInvoke();
-            StopAllCoroutines();
+            HideChildItem();
             return;
         }
         if (e == CurrentAniType && !IsMove) {

@@ -43,9 +43,7 @@ public class MoveKingKong : MonoBehaviour {
         // -1 cancels a running jump, a repeat is ignored, any other action ends it early.
         if (e == -1 && IsMove)
         {
-            IsMove = false;
-            CancelInvoke();
-            StopAllCoroutines();
+            HideChildItem();
             return;
         }
         if (e == CurrentAniType && !IsMove)

@@ -16,8 +16,8 @@ public class MoveKingKong2 : MonoBehaviour {
     public Transform FoxMovePos;
     public Transform FoxIdlePos;
 
-    public float FoxMoveTime = 5;
-    public float FoxBackTime = 5;
+    public float FoxMoveTime = 1;
+    public float FoxBackTime = 4;
 
     private float moveSpeed = 3f; // speed in meters/second
     private float rotateSpeed = 4f;
@@ -48,9 +48,7 @@ public class MoveKingKong2 : MonoBehaviour {
     /// </summary>
     void HandleMoveComplete(object sender, int e) {
         if (e == -1 && IsMove) {
-            IsMove = false;
-            CancelInvoke();
-            StopAllCoroutines();
+            HideChildItem();
             return;
         }
         if (e == CurrentAniType && !IsMove) {

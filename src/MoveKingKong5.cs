@@ -58,9 +58,7 @@ public class MoveKingKong5 : MonoBehaviour {
     {
         if (e == -1 && IsMove)
         {
-            IsMove = false;
-            CancelInvoke();
-            StopAllCoroutines();
+            HideChildItem();
             return;
         }
         if (e == CurrentAniType && !IsMove)
@@ -263,6 +261,7 @@ public class MoveKingKong5 : MonoBehaviour {
         CancelInvoke();
         StopAllCoroutines();
         AudioMusic.Stop();
+        playerControl.playerAni.SetBool("action5_move", false);
         playerControl.playerAni.SetBool("action5_step", false);
         playerControl.playerAni.SetBool("action5_roll", false);
         playerControl.playerAni.SetBool("action5_land", false);

@@ -74,9 +74,6 @@ public class PropTests {
         prop.Item = Hidden("Item");
         prop.FoxMovePos = Pos(3, 0, 2);
         prop.FoxIdlePos = Pos(0, 0, 0);
-        prop.FoxMoveTime = 1f;
-        prop.FoxBackTime = 4f;
-        prop.MoveTime = 10f;
         Play();
         pet.ClickAniButton("4");
         return prop;
@@ -115,11 +112,15 @@ public class PropTests {
         Assert.True(ani.GetBool("Action2_Move"));
         pet.StartOtherAction(5);
         Assert.False(prop.Item.activeSelf || ani.GetBool("Action2_Move"));
-        Vector3 at = pet.transform.position;
         pet.StartOtherAction(4);
+        Host.Run(1.1f);
         pet.StartOtherAction(-1);
+        Assert.False(prop.Item.activeSelf || ani.GetBool("Action2_Move"));
+        Vector3 at = pet.transform.position;
         Host.Run(10f);
-        Assert.False(ani.GetBool("Action2_Move") || more.activeSelf);
+        Assert.False(more.activeSelf);
+        pet.StartOtherAction(4);
+        Host.Run(0.5f);
         Assert.Equal(at, pet.transform.position);
     }
 
@@ -156,11 +157,12 @@ public class PropTests {
         Assert.False(ani.GetBool("Fall") || ani.GetBool("Land") || kong && prop.Item.activeSelf);
         foreach (int stop in new[] { 5, -1 }) {
             pet.ClickAniButton("4");
-            Host.Run(0.2f);
+            RunUntil(() => ani.GetBool("Fall"));
             pet.StartOtherAction(stop);
             y = pet.transform.localPosition.y;
             Host.Run(0.5f);
             Assert.Equal(y, pet.transform.localPosition.y);
+            Assert.False(ani.GetBool("Fall"));
         }
     }
 
@@ -192,7 +194,7 @@ public class PropTests {
         Assert.Equal(0f, IK());
         Assert.Equal(kong.PlayerIdleParent, pet.transform.parent);
         Assert.Equal(pet.PlayerPos.position, pet.transform.position);
-        Assert.False(kong.Item.activeSelf || kong.ItemEffect.activeSelf || kong.AudioMusic.isPlaying);
+        Assert.False(kong.Item.activeSelf || kong.ItemEffect.activeSelf || kong.AudioMusic.isPlaying || ani.GetBool("action5_move"));
     }
 
     [Fact]
@@ -223,22 +225,21 @@ public class PropTests {
         Reset(kong);
     }
 
-    [Fact]
-    public void SwingCancelRules() {
+    [Theory]
+    [InlineData(-1)]
+    [InlineData(5)]
+    public void SwingCancelRules(int stop) {
         MoveKingKong5 kong = Swing();
-        Host.Run(0.5f);
-        pet.StartOtherAction(-1);
-        Vector3 at = pet.transform.position;
-        Host.Run(1f);
-        Assert.Equal(at, pet.transform.position);
-        pet.ClickAniButton("4");
         RunUntil(() => pet.transform.parent == kong.PlayerParent);
         pet.StartOtherAction(4);
         Host.Frame();
         Assert.Equal(kong.PlayerParent, pet.transform.parent);
-        pet.StartOtherAction(5);
+        pet.StartOtherAction(stop);
         Host.Frame();
         Reset(kong);
+        Vector3 at = pet.transform.position;
+        Host.Run(1f);
+        Assert.Equal(at, pet.transform.position);
     }
 
     MoveItemClownJuggle Juggle() {
