@@ -22,8 +22,10 @@ public class MovePrologue : MonoBehaviour {
 	{
 		if (e == -1) {
 			playerControl.playerAni.SetBool("Prologue", true);
-			// Kill first so a walk still running from an earlier -1 does not fight the new one.
+			// Kill first so a walk still running from an earlier -1, and its pending MoveEnd, do not
+			// fight the new one.
 			playerControl.transform.DOKill(false);
+			CancelInvoke("MoveEnd");
 			playerControl.transform.localPosition = StartPos.localPosition;
 			playerControl.transform.localRotation = StartPos.localRotation;
 			// Only X and Z rotation are locked, so the player turns about Y to follow the path.

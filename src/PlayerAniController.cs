@@ -70,6 +70,10 @@ public class PlayerAniController : MonoBehaviour {
         EnterScreen();
     }
 
+    void OnEnable() {
+        playerAni.enabled = true;
+    }
+
     void OnDisable() {
         playerAni.enabled = false;
     }

@@ -299,7 +299,7 @@ public class RepeatStateMachine : MonoBehaviour
     void Listen_StateUpdate()
     {
         // 说话时动画不允许改变状态
-        if(!PlayerAni.IsCanSpeak()){
+        if(PlayerAni && !PlayerAni.IsCanSpeak()){
         	currentState = AnimalsStates.PlayAction;
         	// 现在 跳转到 播放动作状态
         	return;

@@ -258,11 +258,28 @@ public class PetTests {
         Assert.Equal(outDoor, pet.AudioSet.isPlaying && pet.AudioSet.clip == pet.TouchActions[6]);
         Host.Run(1f);
         Assert.True(pet.transform.position.z > 3f);
-
+        pet.EnterScreen();
         Host.Run(1.1f);
+        Assert.True(pet.playerAni.GetBool("Prologue"));
+
+        Host.Run(1f);
         Assert.False(pet.playerAni.GetBool("Prologue"));
         Assert.True(pet.transform.position == pet.PlayerPos.position);
         Assert.Empty(Host.Errors);
+        pet.gameObject.SetActive(false);
+        pet.gameObject.SetActive(true);
+        Assert.True(pet.playerAni.enabled);
+    }
+
+    [Fact]
+    public void MachineWithoutAPetStillListensAndRepeats() {
+        Microphone.PlugIn(t => t >= 1f && t < 2f ? 0.5f : 0f);
+        RepeatStateMachine repeat = World.Add<RepeatStateMachine>("Repeat");
+        repeat.AudioSouceSet = repeat.gameObject.AddComponent<AudioSource>();
+        repeat.gameObject.SetActive(true);
+        repeat.currentState = States.Idle;
+        Host.Run(3.6f);
+        Assert.Equal(States.Speak, repeat.currentState);
     }
 
     [Fact]
