@@ -5,7 +5,10 @@ public class UIParrot : MonoBehaviour
 {
     public void GoDress()
     {
-        MobileAdsManager.Instance.HideBannerAds();
+        if(MobileAdsManager.Instance)
+        {
+            MobileAdsManager.Instance.HideBannerAds();
+        }
         SceneManager.LoadScene("DressScene");
     }
     public void GoFly()

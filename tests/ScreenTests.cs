@@ -222,6 +222,10 @@ public class ScreenTests {
         ads.IsInterstitialReady = true;
         World.Add<UIWalkScene>("Walk").BackToTalking();
         Assert.True(Scene == "GameScene" && ads.InterstitialsShown == 1);
+        Object.Destroy(ads.gameObject);
+        Host.Frame();
+        parrot.GoDress();
+        Assert.Equal("DressScene", Scene);
     }
 
     [Theory]
