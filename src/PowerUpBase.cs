@@ -37,6 +37,7 @@ public class PowerUpBase : MonoBehaviour {
 			audio.PlayOneShot(Sound);
 			// Sound must be assigned, because its length is read here.
 			yield return new WaitForSeconds(Sound.length);
+			Destroy(gameObject);
 		}
 	}
 
