@@ -1,8 +1,7 @@
 using UnityEngine;
-using SDisallowMultipleComponent = UnityEngine.DisallowMultipleComponent;
 using PathologicalGames;
 
-[SDisallowMultipleComponent]
+[DisallowMultipleComponent]
 public class Destroy : MonoBehaviour
 {                       //自我銷毀
     public float time = 0;          //決定用+傳入時間決定
