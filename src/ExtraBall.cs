@@ -10,7 +10,7 @@ public class ExtraBall : PowerUpBase {
 		base.OnPickup ();
 		
 		// Instantiate ball.
-		GameObject ball = (GameObject)Instantiate(BallPrefab, transform.position, Quaternion.identity);
+		GameObject ball = Instantiate(BallPrefab, transform.position, Quaternion.identity);
 		// BallPrefab must carry a Ball component. The new ball is launched from the power-up's
 		// position.
 		ball.GetComponent<Ball>().Launch();

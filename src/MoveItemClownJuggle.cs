@@ -23,8 +23,8 @@ public class MoveItemClownJuggle : MonoBehaviour {
 			IsMove = false;
 			// CancelInvoke and StopAllCoroutines drop the pending hide and any sounds still
 			// waiting to play.
-			base.CancelInvoke();
-			base.StopAllCoroutines();
+			CancelInvoke();
+			StopAllCoroutines();
 			if(ChildItem != null){
 				ChildItem.SetActive(false);
 			}
@@ -46,20 +46,20 @@ public class MoveItemClownJuggle : MonoBehaviour {
 				ChildItem.SetActive(true);
 				ChildAni.SetTrigger("Play");
             }
-            base.Invoke("HideChildItem", MoveTime);
+            Invoke("HideChildItem", MoveTime);
             playerControl.playerAni.SetTrigger("Juggle");
         }
 		else if(e!=CurrentAniType){
 			if(ChildItem != null&&ChildItem.activeSelf){
 				IsMove = false;
-				base.CancelInvoke();
-				base.StopAllCoroutines();
+				CancelInvoke();
+				StopAllCoroutines();
 				ChildItem.SetActive(false);
 			}
 			else if(IsMove){
 				IsMove = false;
-				base.CancelInvoke();
-				base.StopAllCoroutines();
+				CancelInvoke();
+				StopAllCoroutines();
 			}
 		}
 	}

@@ -52,7 +52,7 @@ public class MoveItemWash : MonoBehaviour {
 						IsItemMove = true;
 						Effect.SetActive(true);
 						GuideHand.SetActive(false);
-						base.Invoke("DelayShowEffect",1.5f);
+						Invoke("DelayShowEffect",1.5f);
 						playerControl.playerAni.SetBool("Wash",true);
 						WashAudio.Play();
 					}
@@ -84,7 +84,7 @@ public class MoveItemWash : MonoBehaviour {
 			IsMove = false;
 			playerControl.playerAni.SetBool("Wash",false);
 			// Body effects turn off 1.5 s later, matching the 1.5 s delay before they turn on.
-			base.Invoke("DelayHideEffect",1.5f);
+			Invoke("DelayHideEffect",1.5f);
 			Effect.SetActive(false);
 			ChildItem.SetActive(false);
 			WashAudio.Stop();

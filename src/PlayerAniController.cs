@@ -85,14 +85,12 @@ public class PlayerAniController : MonoBehaviour {
         // A press or release over NGUI cancels the pending tap, so a gesture that ends on a button
         // never reaches the character.
         if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonUp(0)) {
-            bool isOverUI = PlayerPrefsKey.IsMouseOverUI;
-            if (isOverUI) {
+            if (PlayerPrefsKey.IsMouseOverUI) {
                 isCanClick = false;
                 return;
             }
         }
-        bool isOverUGUI = PlayerPrefsKey.IsMouseOveUGUI;
-        if (isOverUGUI) {
+        if (PlayerPrefsKey.IsMouseOveUGUI) {
             return;
         }
 
@@ -150,8 +148,7 @@ public class PlayerAniController : MonoBehaviour {
     void AnimalAniSet(string name) {
         // The button name must be a decimal integer or int.Parse throws; it is stored before the
         // EnterGame check, so even an ignored press changes ActionNumber.
-        int actionNumber = int.Parse(name);
-        ActionNumber = actionNumber;
+        ActionNumber = int.Parse(name);
         if (playerAni.GetCurrentAnimatorStateInfo(0).IsTag("EnterGame")) {
             return;
         }

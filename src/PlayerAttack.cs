@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerAttack : MonoBehaviour {
 
-    public LayerMask CollisionLayers = (LayerMask)(-277);
+    public LayerMask CollisionLayers = -277;
     public Transform Attack_1;
     public Transform Attack_2;
     public Transform Attack_3;

@@ -73,19 +73,16 @@ public class PlayerPrefsKey : MonoBehaviour {
     #region 体力操作
 
     public static int GetStrength() {
-        int value = GetStrengthValue();
-        return value;
+        return GetStrengthValue();
     }
 
     public static int timeChangeToSecond(int day, int hour, int minute, int second) {
         // A day counts as 24 hours, so day 2, 01:00:00 gives 2*86400 + 3600 = 176400.
-        int totalSecond = second + minute * 60 + hour * 3600 + day * 24 * 3600;
-        return totalSecond;
+        return second + minute * 60 + hour * 3600 + day * 24 * 3600;
     }
 
     public static string getStrengthTime() {
-        string strengthTime = PlayerPrefs.GetString("StrengthTime", "0");
-        return strengthTime;
+        return PlayerPrefs.GetString("StrengthTime", "0");
     }
 
     public static void SetStrengthTime()
@@ -97,8 +94,8 @@ public class PlayerPrefsKey : MonoBehaviour {
         int currentMinute = DateTime.Now.Minute;
         int currentSecond = DateTime.Now.Second;
         // Stored as "month-seconds", e.g. "3-90000".
-        currentTime = ((currentMongth + "-"
-            + timeChangeToSecond(currentDay, currentHour, currentMinute, currentSecond)));
+        currentTime = currentMongth + "-"
+            + timeChangeToSecond(currentDay, currentHour, currentMinute, currentSecond);
         PlayerPrefs.SetString("StrengthTime", currentTime);
     }
 
