@@ -31,7 +31,7 @@ public class MoveCatFox : MonoBehaviour {
 	Vector3 PlayVec;
 	Vector3 TargetPos;
 	
-	Vector3  egle;
+	Vector3  euler;
 	
 	void Awake () {
 		if (playerControl == null) {
@@ -133,10 +133,10 @@ public class MoveCatFox : MonoBehaviour {
 	}
 	
 	void RotatePlayer(){
-		egle = PlayerTrans.rotation.eulerAngles;
-		egle.y = Mathf.LerpAngle(egle.y, 180f, 2f * Time.deltaTime);
+		euler = PlayerTrans.rotation.eulerAngles;
+		euler.y = Mathf.LerpAngle(euler.y, 180f, 2f * Time.deltaTime);
 		// Pitch and roll are zeroed while turning.
-		PlayerTrans.rotation = Quaternion.Euler(0, egle.y, 0);
+		PlayerTrans.rotation = Quaternion.Euler(0, euler.y, 0);
 	}
 	
 	void HideHideChildItemCol(){

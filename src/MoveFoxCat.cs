@@ -29,7 +29,7 @@ public class MoveFoxCat : MonoBehaviour
 
     private Vector3 PlayVec;
     private Vector3 TargetPos;
-    private Vector3 egle;
+    private Vector3 euler;
 
     [SerializeField]
     private bool IsMove = false;
@@ -151,9 +151,9 @@ public class MoveFoxCat : MonoBehaviour
     }
     void RotatePlayer()
     {
-        egle = PlayerTrans.rotation.eulerAngles;
-        egle.y = Mathf.LerpAngle(egle.y, 180, 2f * Time.deltaTime);
-        PlayerTrans.rotation = Quaternion.Euler(0, egle.y, 0);
+        euler = PlayerTrans.rotation.eulerAngles;
+        euler.y = Mathf.LerpAngle(euler.y, 180, 2f * Time.deltaTime);
+        PlayerTrans.rotation = Quaternion.Euler(0, euler.y, 0);
     }
 
     /// <summary>

@@ -26,7 +26,7 @@ public class MoveKingKong2 : MonoBehaviour {
 
     private Vector3 PlayVec;
     private Vector3 TargetPos;
-    private Vector3 egle;
+    private Vector3 euler;
 
     [SerializeField]
     private bool IsMove = false;
@@ -122,9 +122,9 @@ public class MoveKingKong2 : MonoBehaviour {
         PlayerTrans.rotation = Quaternion.Lerp(PlayerTrans.rotation, Quaternion.LookRotation(TargetPos - PlayerTrans.position), rotateSpeed * Time.deltaTime);
     }
     void RotatePlayer() {
-        egle = PlayerTrans.rotation.eulerAngles;
-        egle.y = Mathf.LerpAngle(egle.y, 180, 2f * Time.deltaTime);
-        PlayerTrans.rotation = Quaternion.Euler(0, egle.y, 0);
+        euler = PlayerTrans.rotation.eulerAngles;
+        euler.y = Mathf.LerpAngle(euler.y, 180, 2f * Time.deltaTime);
+        PlayerTrans.rotation = Quaternion.Euler(0, euler.y, 0);
     }
 
     void HideChildItem() {

@@ -34,8 +34,8 @@ public class MoveKingKong5 : MonoBehaviour {
     private Vector3 TargetPos2 = Vector3.zero;
 
     private float rotateSpeed = 4f;
-    private Vector3 egle;
-    private Vector3 egle2;
+    private Vector3 euler;
+    private Vector3 euler2;
     public AudioSource AudioMusic;
     /// <summary>
     /// Needs at least four clips: walk, run, drop and walk back.
@@ -235,15 +235,15 @@ public class MoveKingKong5 : MonoBehaviour {
     }
     void RotatePlayer()
     {
-        egle = PlayerTrans.rotation.eulerAngles;
-        egle.y = Mathf.LerpAngle(egle.y, 270, 4f * Time.deltaTime);
-        PlayerTrans.rotation = Quaternion.Euler(0, egle.y, 0);
+        euler = PlayerTrans.rotation.eulerAngles;
+        euler.y = Mathf.LerpAngle(euler.y, 270, 4f * Time.deltaTime);
+        PlayerTrans.rotation = Quaternion.Euler(0, euler.y, 0);
     }
     void RotatePlayerIdle()
     {
-        egle2 = PlayerTrans.rotation.eulerAngles;
-        egle2.y = Mathf.LerpAngle(egle2.y, 180, 1f * Time.deltaTime);
-        PlayerTrans.rotation = Quaternion.Euler(0, egle2.y, 0);
+        euler2 = PlayerTrans.rotation.eulerAngles;
+        euler2.y = Mathf.LerpAngle(euler2.y, 180, 1f * Time.deltaTime);
+        PlayerTrans.rotation = Quaternion.Euler(0, euler2.y, 0);
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class PlayerAniController : MonoBehaviour {
     public AudioSource AudioSet;
     public SkinnedMeshRenderer BlendShapes;
     public Transform PlayerPos;
-    Quaternion startRatate;
+    Quaternion startRotation;
 
     [HideInInspector]
     public Animator playerAni;
@@ -58,7 +58,7 @@ public class PlayerAniController : MonoBehaviour {
 
         repeatSet.currentState = RepeatStateMachine.AnimalsStates.PlayAction;
         startPosition = transform.localPosition;
-        startRatate = transform.localRotation;
+        startRotation = transform.localRotation;
     }
 
     void Start() {
@@ -298,7 +298,7 @@ public class PlayerAniController : MonoBehaviour {
 
     public void ResetPlayerStartPos() {
         transform.localPosition = startPosition;
-        transform.localRotation = startRatate;
+        transform.localRotation = startRotation;
     }
 
     public void ResetPlayerIdlePos() {

@@ -88,13 +88,13 @@ public class PlayerPrefsKey : MonoBehaviour {
     public static void SetStrengthTime()
     {
         string currentTime = string.Empty;
-        int currentMongth = DateTime.Now.Month;
+        int currentMonth = DateTime.Now.Month;
         int currentDay = DateTime.Now.Day;
         int currentHour = DateTime.Now.Hour;
         int currentMinute = DateTime.Now.Minute;
         int currentSecond = DateTime.Now.Second;
         // Stored as "month-seconds", e.g. "3-90000".
-        currentTime = currentMongth + "-"
+        currentTime = currentMonth + "-"
             + timeChangeToSecond(currentDay, currentHour, currentMinute, currentSecond);
         PlayerPrefs.SetString("StrengthTime", currentTime);
     }

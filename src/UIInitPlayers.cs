@@ -25,10 +25,10 @@ public class UIInitPlayers : MonoBehaviour
             vcam.LookAt = Animlas[i].transform;
 
             // The found camera needs both a Transposer and a Composer for the offsets below.
-            var tranposer = vcam.GetCinemachineComponent<CinemachineTransposer>();
+            var transposer = vcam.GetCinemachineComponent<CinemachineTransposer>();
             var framing = vcam.GetCinemachineComponent<CinemachineComposer>();
 
-            tranposer.m_FollowOffset = new Vector3(0f, 1.3f, -4f);
+            transposer.m_FollowOffset = new Vector3(0f, 1.3f, -4f);
             framing.m_TrackedObjectOffset = new Vector3(0, 0.8f, 0f);
         } 
         else {
