@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: plays the destroy game's sound effects.
+// Plays the destroy game's sound effects.
 using UnityEngine;
 
 /// <summary>

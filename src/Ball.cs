@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: a breakout ball that can be launched.
+// A breakout ball that can be launched.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: one full clown outfit of the outfit shop.
+// One full clown outfit of the outfit shop.
 using System;
 
 /// <summary>

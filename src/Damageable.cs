@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: the shared base of what the destroy game's player can break.
+// The shared base of what the destroy game's player can break.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: a building or other large breakable of the destroy game.
+// A building or other large breakable of the destroy game.
 /// <summary>
 /// A building or other large breakable (layer Buildings or Destructibles).
 /// </summary>

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: the breakout game's score and coin keeper.
+// The breakout game's score and coin keeper.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: helpers on GameObject.
+// Helpers on GameObject.
 using UnityEngine;
 
 public static class GameObjectExtensions {

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: a person or enemy of the destroy game.
+// A person or enemy of the destroy game.
 /// <summary>
 /// A person or enemy (layer Human or Enemies): weak, little XP.
 /// </summary>

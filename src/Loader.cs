@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: loads effects from Resources into the scene.
+// Loads effects from Resources into the scene.
 using UnityEngine;
 using PathologicalGames;
 

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: the destroy game player's move settings.
+// The destroy game player's move settings.
 using System;
 using UnityEngine;
 

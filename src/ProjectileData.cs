@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: what one hit of the destroy game carries.
+// What one hit of the destroy game carries.
 using UnityEngine;
 
 /// <summary>

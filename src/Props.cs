@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: a small breakable prop of the destroy game.
+// A small breakable prop of the destroy game.
 /// <summary>
 /// A small prop (layer Props), broken by attacks and by bumping into it.
 /// </summary>

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: the base of the reactions a ReactionCollection holds.
+// The base of the reactions a ReactionCollection holds.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: a component listing reactions.
+// A component listing reactions.
 using UnityEngine;
 
 /// <summary>

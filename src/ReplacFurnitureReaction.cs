@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: the reaction that lists the items of one dress-up part.
+// The reaction that lists the items of one dress-up part.
 using System;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: the screenshot panel's state on the main screen.
+// The screenshot panel's state on the main screen.
 using UnityEngine;
 
 /// <summary>

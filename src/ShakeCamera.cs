@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: the camera shake of the jump and swing actions.
+// The camera shake of the jump and swing actions.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: the destroy game's XP bar and level text.
+// The destroy game's XP bar and level text.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,4 @@
-// The project's own class, missing from the first commit: a vehicle of the destroy game.
+// A vehicle of the destroy game.
 /// <summary>
 /// A vehicle (layer Vehicles), on the top object of its hierarchy in that layer.
 /// </summary>

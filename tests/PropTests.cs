@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Kind = PlayerAniController.PlayerType;
 
-// The action props (jobs 8 to 14); each listens to the pet's MoveComplete for action 4.
+// The action props; each listens to the pet's MoveComplete for action 4.
 public class PropTests {
     PlayerAniController pet;
     Animator ani;
