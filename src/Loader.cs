@@ -20,6 +20,6 @@ public static class Loader {
             Transform spawned = PoolManager.Pools[EffectPoolName].Spawn(prefab.transform, point, Quaternion.identity);
             return spawned != null ? spawned.gameObject : null;
         }
-        return Object.Instantiate(prefab, point, Quaternion.identity) as GameObject;
+        return Object.Instantiate(prefab, point, Quaternion.identity);
     }
 }

@@ -68,7 +68,7 @@ namespace PathologicalGames {
                 reused.gameObject.SetActive(true);
                 return reused;
             }
-            GameObject copy = Object.Instantiate(prefab.gameObject, pos, rot) as GameObject;
+            GameObject copy = Object.Instantiate(prefab.gameObject, pos, rot);
             Transform instance = copy.transform;
             // A copy that comes out active may already have asked for its despawn in OnEnable.
             entry = Find(instance);
