@@ -1,4 +1,3 @@
-// A breakout ball that can be launched.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// One full clown outfit of the outfit shop.
 using System;
 
 /// <summary>

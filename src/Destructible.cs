@@ -1,4 +1,3 @@
-// A building or other large breakable of the destroy game.
 /// <summary>
 /// A building or other large breakable (layer Buildings or Destructibles).
 /// </summary>

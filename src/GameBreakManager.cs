@@ -1,4 +1,3 @@
-// The breakout game's score and coin keeper.
 using UnityEngine;
 using UnityEngine.UI;
 

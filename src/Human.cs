@@ -1,4 +1,3 @@
-// A person or enemy of the destroy game.
 /// <summary>
 /// A person or enemy (layer Human or Enemies): weak, little XP.
 /// </summary>

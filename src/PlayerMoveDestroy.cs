@@ -1,4 +1,3 @@
-// The destroy game player's move settings.
 using System;
 using UnityEngine;
 

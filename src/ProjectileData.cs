@@ -1,4 +1,3 @@
-// What one hit of the destroy game carries.
 using UnityEngine;
 
 /// <summary>

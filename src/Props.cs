@@ -1,4 +1,3 @@
-// A small breakable prop of the destroy game.
 /// <summary>
 /// A small prop (layer Props), broken by attacks and by bumping into it.
 /// </summary>

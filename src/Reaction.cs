@@ -1,4 +1,3 @@
-// The base of the reactions a ReactionCollection holds.
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// A component listing reactions.
 using UnityEngine;
 
 /// <summary>

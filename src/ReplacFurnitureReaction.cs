@@ -1,4 +1,3 @@
-// The reaction that lists the items of one dress-up part.
 using System;
 
 /// <summary>

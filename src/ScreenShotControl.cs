@@ -1,4 +1,3 @@
-// The screenshot panel's state on the main screen.
 using UnityEngine;
 
 /// <summary>

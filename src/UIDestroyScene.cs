@@ -1,4 +1,3 @@
-// The destroy game's XP bar and level text.
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-// A vehicle of the destroy game.
 /// <summary>
 /// A vehicle (layer Vehicles), on the top object of its hierarchy in that layer.
 /// </summary>
